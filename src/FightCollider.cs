@@ -187,7 +187,7 @@ public class FightCollider : MonoBehaviour {
     }
     /// <summary>
     /// Repeat hits on the same fighter count at most once every 0.5 seconds; a different fighter
-    /// counts at once without resetting the timer.
+    /// counts at once and is then the one timed.
     /// </summary>
     private bool checkCollissionValid(Man collission)
     {
@@ -207,6 +207,8 @@ public class FightCollider : MonoBehaviour {
         }
         else
         {
+            lastCollisionMan = collission;
+            lastCollissionTime = Time.realtimeSinceStartup;
             return true;
         }
         

@@ -1,0 +1,8 @@
+/// <summary>
+/// Where an interstitial is shown from.
+/// </summary>
+public enum InterstitialFrom
+{
+    levelFinish,
+    wakeup
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A fighter the game controls.
+/// </summary>
+public class ManAI : Man
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The fighter the player controls.
+/// </summary>
+public class ManPlayer : Man
+{
+}
