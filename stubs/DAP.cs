@@ -11,6 +11,14 @@ namespace DAP
     {
         public static int loadErrorCode = 0;
         public static bool watchedToEnd = true;
+
+        // Whether a load succeeds; a failed one raises the error callback with the code.
+        internal static bool loads(Action<int> onError)
+        {
+            if (loadErrorCode == 0) return true;
+            onError?.Invoke(loadErrorCode);
+            return false;
+        }
     }
 
     // Callbacks here are raised on the caller's thread, so there is nothing to start.
@@ -43,13 +51,9 @@ namespace DAP
         }
         public void LoadAd()
         {
-            if (AdNetwork.loadErrorCode != 0)
-            {
-                if (InterstitialAdError != null) InterstitialAdError(AdNetwork.loadErrorCode);
-                return;
-            }
+            if (!AdNetwork.loads(InterstitialAdError)) return;
             ready = true;
-            if (InterstitialAdReceive != null) InterstitialAdReceive();
+            InterstitialAdReceive?.Invoke();
         }
         public bool IsReadyToShow()
         {
@@ -60,8 +64,8 @@ namespace DAP
             if (!ready) return;
             ready = false;
             Console.WriteLine("[ad] interstitial shown");
-            if (InterstitialAdPresent != null) InterstitialAdPresent();
-            if (InterstitialAdDismissed != null) InterstitialAdDismissed();
+            InterstitialAdPresent?.Invoke();
+            InterstitialAdDismissed?.Invoke();
         }
     }
 
@@ -78,13 +82,9 @@ namespace DAP
         }
         public void LoadAd()
         {
-            if (AdNetwork.loadErrorCode != 0)
-            {
-                if (VideoAdError != null) VideoAdError(AdNetwork.loadErrorCode);
-                return;
-            }
+            if (!AdNetwork.loads(VideoAdError)) return;
             ready = true;
-            if (VideoAdPlayable != null) VideoAdPlayable();
+            VideoAdPlayable?.Invoke();
         }
         public bool IsAdPlayable()
         {
@@ -95,8 +95,8 @@ namespace DAP
             if (!ready) return;
             ready = false;
             Console.WriteLine("[ad] reward video played" + (AdNetwork.watchedToEnd ? " to the end" : ", closed early"));
-            if (AdNetwork.watchedToEnd && VideoCompleted != null) VideoCompleted();
-            if (VideoAdClose != null) VideoAdClose();
+            if (AdNetwork.watchedToEnd) VideoCompleted?.Invoke();
+            VideoAdClose?.Invoke();
         }
     }
 
@@ -115,12 +115,8 @@ namespace DAP
         }
         public void LoadAd()
         {
-            if (AdNetwork.loadErrorCode != 0)
-            {
-                if (BannerAdError != null) BannerAdError("error " + AdNetwork.loadErrorCode);
-                return;
-            }
-            if (BannerAdLoaded != null) BannerAdLoaded();
+            if (!AdNetwork.loads(code => BannerAdError?.Invoke("error " + code))) return;
+            BannerAdLoaded?.Invoke();
         }
         public void Show()
         {
@@ -149,20 +145,16 @@ namespace DAP
         }
         public void Load()
         {
-            if (AdNetwork.loadErrorCode != 0)
-            {
-                if (ExitAdError != null) ExitAdError(AdNetwork.loadErrorCode);
-                return;
-            }
+            if (!AdNetwork.loads(ExitAdError)) return;
             ready = true;
-            if (ExitAdReceived != null) ExitAdReceived();
+            ExitAdReceived?.Invoke();
         }
         // Showing stands for the user leaving through the exit ad.
         public void Show()
         {
             if (!ready) return;
             Console.WriteLine("[ad] exit ad shown, user exits");
-            if (ExitAdExit != null) ExitAdExit();
+            ExitAdExit?.Invoke();
         }
     }
 }
