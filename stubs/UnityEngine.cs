@@ -95,18 +95,9 @@ namespace UnityEngine
         {
             get { return gameObject.transform; }
         }
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-        public bool CompareTag(string tag)
-        {
-            return gameObject.CompareTag(tag);
         }
     }
 
