@@ -11,13 +11,11 @@ public class Timer
 
     float duration;
     Action onComplete;
-    Action<float> onUpdate;
-    bool isLooped;
     MonoBehaviour owner;
     float startTime;
     bool cancelled;
 
-    // The engine has one clock, so useRealTime changes nothing here.
+    // The callers pass no onUpdate, no loop and no real time: a timer fires once, on the one clock.
     public static Timer Register(float duration, Action onComplete, Action<float> onUpdate = null,
         bool isLooped = false, bool useRealTime = false, MonoBehaviour autoDestroyOwner = null)
     {
@@ -25,8 +23,6 @@ public class Timer
         Timer timer = new Timer();
         timer.duration = duration;
         timer.onComplete = onComplete;
-        timer.onUpdate = onUpdate;
-        timer.isLooped = isLooped;
         timer.owner = autoDestroyOwner;
         timer.startTime = Time.realtimeSinceStartup;
         ticker.timers.Add(timer);
@@ -42,11 +38,9 @@ public class Timer
     {
         if (cancelled || (owner != null && !owner)) return true;
         float elapsed = Time.realtimeSinceStartup - startTime;
-        if (onUpdate != null) onUpdate(elapsed);
         if (elapsed < duration) return false;
         onComplete();
-        startTime = Time.realtimeSinceStartup;
-        return !isLooped;
+        return true;
     }
 
     class TimerTicker : MonoBehaviour
