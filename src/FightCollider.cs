@@ -25,6 +25,8 @@ public class FightCollider : MonoBehaviour {
 
     Material materialOrg;
     Material materialAttack;
+    // Each sprite's own material, saved before its first flash.
+    Dictionary<SpriteRenderer, Material> spriteMaterialsOrg = new Dictionary<SpriteRenderer, Material>();
     SpriteRenderer spriteRender;
 
     GameObject bloodPrefab;
@@ -71,7 +73,10 @@ public class FightCollider : MonoBehaviour {
         SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
         if (sr)
         {
-            sr.material = mat;
+            if (!spriteMaterialsOrg.ContainsKey(sr))
+                spriteMaterialsOrg[sr] = sr.material;
+            // A null material puts back the sprite's own.
+            sr.material = mat != null ? mat : spriteMaterialsOrg[sr];
         }
         // Recurses so every sprite in the hierarchy flashes together.
         if (go.transform.childCount == 0)
@@ -216,7 +221,7 @@ public class FightCollider : MonoBehaviour {
     }
     void resetMaterial()
     {
-        setMat(gameObject, materialOrg);
+        setMat(gameObject, null);
 
     }
 }

@@ -51,12 +51,17 @@ public class FightTests
     {
         FightCollider fist = part<BodyAttack>(player, "weaponAttack");
         FightCollider head = part<Head>(ai, "head");
+        // A child sprite flashes with its part and gets its own material back.
+        GameObject eye = new GameObject("eye");
+        eye.transform.parent = head.transform;
+        eye.AddComponent<SpriteRenderer>().material = new Material { name = "Eye" };
         fist.damageRate = 0.5f;
         int sounds = AudioSource.played.Count;
         touch(fist, head);
         Assert.Equal(95, ai.hp);
         Assert.Equal(100, player.hp);
         Assert.Equal("ColorRed", material(head));
+        Assert.Equal("ColorRed", eye.GetComponent<SpriteRenderer>().material.name);
         Assert.True(GameObject.Find("blood(Clone)"));
         Assert.False(GameObject.Find("blood_no(Clone)"));
         Assert.NotEqual(0, fist.GetComponent<Rigidbody2D>().force.x + fist.GetComponent<Rigidbody2D>().force.y);
@@ -64,6 +69,7 @@ public class FightTests
         Assert.Equal("collision", AudioSource.played[sounds]);
         Host.Advance(2);
         Assert.Equal("Sprites-Default", material(head));
+        Assert.Equal("Eye", eye.GetComponent<SpriteRenderer>().material.name);
         Assert.False(GameObject.Find("blood(Clone)"));
     }
 
