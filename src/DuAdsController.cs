@@ -236,10 +236,16 @@ public class DuAdsController : MonoBehaviour {
     }
     /// <summary>
     /// Unlike hideBanner, this disposes the banner, so the next showBanner builds a new one with
-    /// fresh handlers.
+    /// fresh handlers. A pending retry or a load in flight ends with it.
     /// </summary>
     public void removeBanner()
     {
+        if (bannerTimer != null)
+        {
+            bannerTimer.Cancel();
+            bannerTimer = null;
+        }
+        isLoadingBanner = false;
         if (this.bannerView != null)
         {
             this.bannerView.HideAd();
