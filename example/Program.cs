@@ -39,7 +39,7 @@ public class Program
 
     public static void Main()
     {
-        // J1: a player and an AI fighter, each with a head, a body and a fist.
+        // A player and an AI fighter, each with a head, a body and a fist.
         GameObject player = new GameObject("player");
         player.AddComponent<ManPlayer>();
         GameObject ai = new GameObject("ai");
@@ -64,7 +64,7 @@ public class Program
         Console.WriteLine("2 s later: head " + aiHead.GetComponent<SpriteRenderer>().material.name
             + ", blood " + (bool)GameObject.Find("blood(Clone)") + ", dull blood " + (bool)GameObject.Find("blood_no(Clone)"));
 
-        // J2-J6: the save holds unlocked level 5, where interstitials start.
+        // The save holds unlocked level 5, where interstitials start.
         PlayerPrefs.SetInt("unlocked_level", 5);
         AdsManager ads = AdsManager.Instance;
         ads.onInterstitialClose = () => Console.WriteLine("interstitial closed");
@@ -92,7 +92,7 @@ public class Program
         ads.showExitAds();
         Console.WriteLine("quit recorded " + Application.quit);
 
-        // J8: seven daily slots, two days collected.
+        // Seven daily slots, two days collected.
         DailyReward dailyReward = new GameObject("daily reward").AddComponent<DailyReward>();
         dailyReward.color = new Color(0.5f, 0.5f, 0.5f, 1);
         dailyReward.daily = new List<GameObject>();
@@ -108,7 +108,7 @@ public class Program
         Console.WriteLine("daily slots tinted: " + string.Join(" ", dailyReward.daily.ConvertAll(
             slot => slot.transform.Find("Image").GetComponent<Image>().color.Equals(dailyReward.color) ? "x" : "-")));
 
-        // J9-J10: the link buttons on an Android device.
+        // The link buttons on an Android device.
         Application.platform = RuntimePlatform.Android;
         GameObject facebook = new GameObject("facebook");
         facebook.AddComponent<Button>();
