@@ -18,7 +18,7 @@ public class FightCollider : MonoBehaviour {
     [HideInInspector]
     public Man owner;
 
-    float lastCollissionTime = 0;
+    float lastCollisionTime = 0;
     Man lastCollisionMan = null; //上一个碰撞的对象
     [HideInInspector]
     public bool active = true;
@@ -101,7 +101,7 @@ public class FightCollider : MonoBehaviour {
         if (fightCollider != null && fightCollider.owner != null && fightCollider.owner != owner &&
             fightCollider.owner.isAlive() && owner.isAlive())
         {
-            if (!checkCollissionValid(fightCollider.owner))
+            if (!checkCollisionValid(fightCollider.owner))
                 return;
             if (!fightCollider.active)
                 return;
@@ -116,8 +116,8 @@ public class FightCollider : MonoBehaviour {
             {
                 canCollisionSound = true;
             }
-            owner.onCollission(fightCollider.owner);
-            fightCollider.owner.onCollission(owner);
+            owner.onCollision(fightCollider.owner);
+            fightCollider.owner.onCollision(owner);
 
             Vector2 hitPos = collision.contacts[0].point;
             Vector2 otherPos = fightCollider.gameObject.transform.position;
@@ -194,26 +194,26 @@ public class FightCollider : MonoBehaviour {
     /// Repeat hits on the same fighter count at most once every 0.5 seconds; a different fighter
     /// counts at once and is then the one timed.
     /// </summary>
-    private bool checkCollissionValid(Man collission)
+    private bool checkCollisionValid(Man collisionMan)
     {
         if(lastCollisionMan == null)
         {
-            lastCollisionMan = collission;
-            lastCollissionTime = Time.realtimeSinceStartup;
+            lastCollisionMan = collisionMan;
+            lastCollisionTime = Time.realtimeSinceStartup;
             return true;
         }
-        if(lastCollisionMan == collission){
-            float passTime = Time.realtimeSinceStartup - lastCollissionTime;
+        if(lastCollisionMan == collisionMan){
+            float passTime = Time.realtimeSinceStartup - lastCollisionTime;
             if(passTime >= 0.5f)
             {
-                lastCollissionTime = Time.realtimeSinceStartup;
+                lastCollisionTime = Time.realtimeSinceStartup;
                 return true;
             }
         }
         else
         {
-            lastCollisionMan = collission;
-            lastCollissionTime = Time.realtimeSinceStartup;
+            lastCollisionMan = collisionMan;
+            lastCollisionTime = Time.realtimeSinceStartup;
             return true;
         }
         

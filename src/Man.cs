@@ -28,7 +28,7 @@ public class Man : MonoBehaviour
     }
 
     // Hook for a fighter's reaction to touching another fighter; none yet.
-    public virtual void onCollission(Man other)
+    public virtual void onCollision(Man other)
     {
     }
 }
