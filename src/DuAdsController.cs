@@ -14,7 +14,7 @@ public class DuAdsController : MonoBehaviour {
     public Action  onRewardVideoClose;
     public Action  onRewardVideoComplete;
     public int rewardVideoLoadFailReason = -1;
-    public int interstitialLoadFailReasion = -1;
+    public int interstitialLoadFailReason = -1;
 
     private InterstitialAd interstitial;
     private VideoAd rewardBasedVideo;
@@ -44,7 +44,7 @@ public class DuAdsController : MonoBehaviour {
     }
     #endregion
 
-    #region Interstitai
+    #region Interstitial
     public bool showInterstitial()
     {
         if (isInterstitialReady())
@@ -79,12 +79,12 @@ public class DuAdsController : MonoBehaviour {
             });
             return;
         }
-        int adSolt = 0;
+        int adSlot = 0;
         // Handlers are attached only when the ad object is first built, so repeated loads do not
         // stack them.
         if (this.interstitial == null)
         {
-            this.interstitial = new InterstitialAd(adSolt);
+            this.interstitial = new InterstitialAd(adSlot);
             interstitial.InterstitialAdReceive += () => {
                 isLoadingInterstitial = false;
                 Debug.LogError(String.Format("baidu Interstitial loaded"));
@@ -92,7 +92,7 @@ public class DuAdsController : MonoBehaviour {
             interstitial.InterstitialAdError += (int errorCode) => {             
                 Debug.LogError(String.Format("baidu Interstitial failed to load: " + errorCode));
 
-                interstitialLoadFailReasion = errorCode;
+                interstitialLoadFailReason = errorCode;
                 isLoadingInterstitial = false;
                 interstitialTimer = Timer.Register(10, () => {
                     loadInterstitial();
@@ -146,10 +146,10 @@ public class DuAdsController : MonoBehaviour {
             });
             return;
         }
-        int adSolt = 0;
+        int adSlot = 0;
         if (this.rewardBasedVideo == null)
         {
-            rewardBasedVideo = new VideoAd(adSolt);
+            rewardBasedVideo = new VideoAd(adSlot);
             this.rewardBasedVideo.VideoAdPlayable += () =>
             {
                 isLoadingRewardVideo = false;
@@ -207,8 +207,8 @@ public class DuAdsController : MonoBehaviour {
         }
         if (this.bannerView == null)
         {
-            int adSolt = 0;
-            this.bannerView = new BannerAd(adSolt, AdPosition.Bottom);
+            int adSlot = 0;
+            this.bannerView = new BannerAd(adSlot, AdPosition.Bottom);
 
             bannerView.BannerAdLoaded += () => {
                 Debug.LogError("baidu banner广告加载成功");
@@ -260,8 +260,8 @@ public class DuAdsController : MonoBehaviour {
     {
         if (exitAd == null)
         {
-            int adSolt = 0;
-            exitAd = new ExitAd(adSolt);
+            int adSlot = 0;
+            exitAd = new ExitAd(adSlot);
             exitAd.ExitAdError = (int errorCode) => {
                 Debug.Log("baidu ExitAdError : " + errorCode);
             };

@@ -73,7 +73,7 @@ public class AdsTests
         Host.Advance(9.5f);
         Assert.False(ads.isInterstitialReady());
         Host.Advance(0.5f);
-        Assert.Equal(3, DuAdsController.instance.interstitialLoadFailReasion);
+        Assert.Equal(3, DuAdsController.instance.interstitialLoadFailReason);
         AdNetwork.loadErrorCode = 0;
         Host.Advance(9.5f);
         Assert.False(ads.isInterstitialReady());
