@@ -25,7 +25,7 @@ public class ManConfig
     public Vector3 pos;
 
     /// <summary>
-    /// Chances are on a 0-100 scale, as the 95 and 10 defaults suggest.
+    /// Chances are on a 0-100 scale.
     /// </summary>
     public float AttackChance = 95; //攻击概率
     public float WeaponAttackChance = 10; //远程攻击概率
