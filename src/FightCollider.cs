@@ -23,11 +23,9 @@ public class FightCollider : MonoBehaviour {
     [HideInInspector]
     public bool active = true;
 
-    Material materialOrg;
     Material materialAttack;
     // Each sprite's own material, saved before its first flash.
     Dictionary<SpriteRenderer, Material> spriteMaterialsOrg = new Dictionary<SpriteRenderer, Material>();
-    SpriteRenderer spriteRender;
 
     GameObject bloodPrefab;
     GameObject bloodNoPrefab;
@@ -43,11 +41,6 @@ public class FightCollider : MonoBehaviour {
     void Start () {
         // The owner is the first enabled ManPlayer or ManAI on ownerGameObject; with neither,
         // collisions are ignored.
-        spriteRender = GetComponent<SpriteRenderer>();
-        if (spriteRender != null)
-        {
-            materialOrg = spriteRender.material;
-        }
         if (ownerGameObject.GetComponent<ManPlayer>() && ownerGameObject.GetComponent<ManPlayer>().enabled)
         {
             owner = ownerGameObject.GetComponent<ManPlayer>();
